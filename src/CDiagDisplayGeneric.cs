@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace DiagControls
+{
+    public class CDiagDisplayGeneric : UserControl
+    {
+        public CDiagDisplayGeneric()
+        {
+        }
+    }
+}
