@@ -34,7 +34,7 @@ namespace DiagControlsEH000
                 {
                     Guid libGuid = Marshal.GetTypeLibGuidForAssembly(t.Assembly);
                     typeLibKey.SetValue("", libGuid.ToString("B"));
-                };
+                }
 
                 using (var versionKey = key.CreateSubKey("Version"))
                 {
@@ -45,8 +45,8 @@ namespace DiagControlsEH000
                     if (version == "0.0")
                         version = "1.0";
                     versionKey.SetValue("", version);
-                };
-            };
+                }
+            }
         }
 
         [ComUnregisterFunction()]
